@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public static class AndroidADHelper
+{
+    static AndroidJavaClass androidARHelper;
+    static bool CheckInit()
+    {
+        if (androidARHelper == null)
+        {
+            // The class is built once and cached in the static field, so later calls skip the
+            // lookup; a failed lookup is not cached and is retried on the next call.
+            androidARHelper = new AndroidJavaClass("com.zenrino.armagicbottle.ADHelper");
+        }
+        if (androidARHelper == null)
+        {
+            Debug.LogError("未找到 Android 端 ADHelper!");
+        }
+        return androidARHelper != null;
+    }
+
+    public static void ShowBannerAd()
+    {
+        if (!CheckInit())
+            return;
+        androidARHelper.CallStatic("showBannerAd");
+    }
+    public static void HideBannerAd()
+    {
+        if (!CheckInit())
+            return;
+        androidARHelper.CallStatic("hideBannerAd");
+    }
+    public static void ShowSplashAd()
+    {
+        try
+        {
+            // Reads the current activity through UnityPlayer; any failure here is caught and only
+            // logged.
+            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            string str = jo.Call<string>("test");
+            Debug.LogError(str);
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError(e.Message);
+        }
+    }
+}
