@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using System.Linq;
 using Fenderrio.ImageWarp;

@@ -1,12 +1,9 @@
 using UnityEngine;
-using Spine.Unity;
 using System;
-using Spine;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Linq;
 using LitJson;
-using UnityEngine.SceneManagement;
 using Aliyun.OSS;
 using Fenderrio.ImageWarp;
 

@@ -562,7 +562,7 @@ public partial class DanceContrl : MonoBehaviour
         // The result is indexed by position: 0 glasses, 2 and 3 eye frames, 4 and 5 mouth frames.
         // The glasses texture is passed twice, so slot 1 is never read here. Fewer than six
         // entries makes the indexing below throw.
-        List<TextureInfo> allTex = InclineTest.getPictures(image_bottle.mainTexture as Texture2D, tex_glasses, tex_glasses, tex_mouth_0, tex_mouth_1, tex_eye_0, tex_eye_1);
+        List<TextureInfo> allTex = InclineTest.getPictures(image_bottle.mainTexture as Texture2D, tex_glasses, tex_glasses, tex_eye_0, tex_eye_1, tex_mouth_0, tex_mouth_1);
 
         for (int i = 0; i < allTex.Count; i++)
         {

@@ -6,12 +6,10 @@ using DG.Tweening;
 using System.Collections;
 using SimpleJson;
 using Aliyun.OSS;
-using Aliyun.OSS.Model;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityStandardAssets.CrossPlatformInput;
 
 /// <summary>
 /// 游戏流程管理脚本

@@ -8,7 +8,6 @@ using DG.Tweening;
 using SimpleJson;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

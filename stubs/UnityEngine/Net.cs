@@ -1,0 +1,45 @@
+// Stand-in for the engine (UnityEngine): WWW, a GET download on a worker thread (sent to SERVER_URL when set).
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW
+    {
+        static readonly HttpClient http = new HttpClient();
+        volatile bool done;
+        byte[] data = new byte[0];
+        string failure;
+
+        public string url { get; }
+        public bool isDone => done;
+        public byte[] bytes => done ? data : new byte[0];
+        public string text => Encoding.UTF8.GetString(bytes);
+        public string error => done ? failure : null;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    using var response = await http.GetAsync(Redirect(url));
+                    if (response.IsSuccessStatusCode) data = await response.Content.ReadAsByteArrayAsync();
+                    else failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+                catch (Exception e) { failure = e.Message; }
+                done = true;
+            });
+        }
+
+        // Sends a request meant for a named host to SERVER_URL instead, keeping path and query.
+        internal static string Redirect(string url)
+        {
+            string server = Environment.GetEnvironmentVariable("SERVER_URL");
+            return string.IsNullOrEmpty(server) ? url : server.TrimEnd('/') + new Uri(url).PathAndQuery;
+        }
+    }
+}
