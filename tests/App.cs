@@ -62,6 +62,26 @@ public sealed class App : IDisposable
         return end < 0 ? output.Substring(i) : output.Substring(i, end - i);
     }
 
+    // The first line that starts (after its indentation) with start.
+    public static string Line(string text, string start)
+    {
+        foreach (var l in text.Split('\n')) if (l.TrimStart().StartsWith(start, StringComparison.Ordinal)) return l.Trim();
+        return null;
+    }
+
+    // The lines of the object shown on the line that starts with head, and of its children.
+    public static string Block(string text, string head)
+    {
+        var lines = text.Split('\n');
+        int i = Array.FindIndex(lines, l => l.TrimStart().StartsWith(head, StringComparison.Ordinal));
+        if (i < 0) return "";
+        int indent = lines[i].Length - lines[i].TrimStart().Length, j = i + 1;
+        while (j < lines.Length && lines[j].Length - lines[j].TrimStart().Length > indent) j++;
+        return string.Join("\n", lines, i, j - i);
+    }
+
+    public static int Count(string text, string part) => text.Split(part).Length - 1;
+
     Process Start(string dll, string args, string webcam = null)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)

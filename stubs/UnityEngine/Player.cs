@@ -45,6 +45,7 @@ namespace StandIn
         public static void Run(GameObject root, TextReader commands, float speed = 1)
         {
             Install();
+            inputEnded = false;
             new Thread(() =>
             {
                 for (string l; (l = commands.ReadLine()) != null;) pending.Enqueue(l);
