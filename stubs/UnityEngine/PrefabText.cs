@@ -1,4 +1,4 @@
-// Stand-in for the engine's scene and prefab loading: reads the plain prefab text format of the shared contract.
+// Stand-in for the engine's scene and prefab loading: reads the plain prefab text (one object a line, see README).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
