@@ -63,12 +63,10 @@ public class BasicAnimation
 
     private Tween To(int ch, Vector3 target, float time)
     {
-        Transform trans = image.transform;
-        RectTransform rectTrans = image.GetComponent<RectTransform>();
         switch (ch)
         {
-            case POS: return DOTween.To(() => (Vector3)rectTrans.anchoredPosition, x => rectTrans.anchoredPosition = x, target, time);
-            case SCALE: return DOTween.To(() => trans.localScale, x => trans.localScale = x, target, time);
+            case POS: return image.GetComponent<RectTransform>().DOAnchorPos(target, time);
+            case SCALE: return image.transform.DOScale(target, time);
             default: return warpTweens[ch](image, target, time);
         }
     }
