@@ -6,7 +6,21 @@ using UnityEngine.UI;
 /// </summary>
 public class MyToggle : Toggle
 {
-    public Image m_ChangeImage; // 选中标记
+    [SerializeField]
+    private Image changeImage;
+
+    /// <summary>
+    /// 选中标记（赋值时即按当前状态显示）
+    /// </summary>
+    public Image m_ChangeImage
+    {
+        get { return changeImage; }
+        set
+        {
+            changeImage = value;
+            UpdateImage();
+        }
+    }
 
     public override bool isOn
     {
@@ -31,17 +45,11 @@ public class MyToggle : Toggle
         }
     }
 
-    // m_ChangeImage may be assigned after the state was set, so the mark is also kept in step each frame.
-    private void Update()
-    {
-        UpdateImage();
-    }
-
     private void UpdateImage()
     {
-        if (m_ChangeImage != null)
+        if (changeImage != null)
         {
-            m_ChangeImage.enabled = m_IsOn;
+            changeImage.enabled = m_IsOn;
         }
     }
 }
