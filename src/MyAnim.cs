@@ -6,7 +6,7 @@ using UnityEngine;
 public static class MyAnim
 {
     /// <summary>
-    /// 在 parent 下的 pos 处生成一个跳舞物体并初始化（code：四个拍点的 BasicAnim ID，逗号分隔）
+    /// 在 parent 下的 pos 处生成一个跳舞物体，初始化并开始跳舞（code：四个拍点的 BasicAnim ID，逗号分隔）
     /// </summary>
     public static GameObject Anim_Obj(Transform parent, AudioSource audio, string code, Texture2D tex, Vector2 pos, float scale)
     {
@@ -14,6 +14,7 @@ public static class MyAnim
         GameObject obj = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Dancer"), parent);
         obj.GetComponent<RectTransform>().anchoredPosition = pos;
         obj.GetComponent<DanceContrl>().Init(parent, tex, code, scale);
+        obj.GetComponent<DanceContrl>().PlayDance();
         return obj;
     }
 

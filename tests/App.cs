@@ -82,6 +82,15 @@ public sealed class App : IDisposable
 
     public static int Count(string text, string part) => text.Split(part).Length - 1;
 
+    // How many different poses (the dancers' Bottle lines) the first n runs of a show command printed.
+    public static int Poses(string output, string command, int n)
+    {
+        var poses = new System.Collections.Generic.HashSet<string>();
+        for (int k = 1; k <= n; k++)
+            poses.Add(string.Join("\n", Array.FindAll(After(output, command, k).Split('\n'), l => l.TrimStart().StartsWith("Bottle:"))));
+        return poses.Count;
+    }
+
     Process Start(string dll, string args, string webcam = null)
     {
         var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + args)

@@ -40,7 +40,7 @@ public class InProcessTests
         // move (code "1,2,3,4": low, whole and high bands warp the TL, TR and BL corners) and the mouth.
         File.WriteAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", "Music", "beat.wav"), BeatWav());
         root.transform.Find("AnimTrans").GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Music/beat");
-        foreach (var o in GameInfo.Instance().allObj) o.GetComponent<DanceContrl>().PlayDance();
+        foreach (var o in GameInfo.Instance().allObj) { o.GetComponent<DanceContrl>().StopDance(); o.GetComponent<DanceContrl>().PlayDance(); }
         console = Capture(() => StandIn.Player.Run(root, new StringReader("wait 2\n" + string.Concat(Enumerable.Repeat("wait 0.1\nshow AnimTrans\n", 30))), 4));
         foreach (var part in new[] { "cornerOffsetTL", "cornerOffsetTR", "cornerOffsetBL", "Mouth: sprite=4_0" }) Assert.Contains(part, console);
     }

@@ -97,11 +97,12 @@ public class JobTests
     public void Dance_PlaysSongRoutineAfterIntro_EndOfSongOpensEndPanel()
     {
         using var app = new App();
-        var o = app.Run(Detect + string.Concat(System.Linq.Enumerable.Repeat("show AnimTrans;wait 0.3;", 8)) + "wait 34;show Panel_End");
+        var o = app.Run(Detect + string.Concat(System.Linq.Enumerable.Repeat("show AnimTrans;wait 0.3;", 12)) + "wait 33;show Panel_End");
         var dancers = App.After(o, "show AnimTrans");
         Assert.Contains("playing=True", dancers);
         Assert.Equal(5, App.Count(dancers, "Yanhua(Clone)") + App.Count(dancers, "Chunlian(Clone)"));
-        Assert.Contains("cornerOffset", o.Substring(0, o.IndexOf("> wait 34")));
+        // How long detection took decides where in the routine the shows fall; the pose changes in any of them.
+        Assert.True(App.Poses(o, "show AnimTrans", 12) > 1, o);
         Assert.Contains("Btn_rePlay", App.After(o, "show Panel_End"));
     }
 
@@ -174,12 +175,15 @@ public class JobTests
     public void AnimTest_ObjectAnimationWithSound_AndCrossFadePulseTiltBounce()
     {
         using var app = new App();
-        var o = app.Run("wait 3;click AnimTest/Btn_obj;click AnimTest/Btn_kadian;wait 1;show AnimTest;wait 2.5;show AnimTest/Image1");
+        var o = app.Run("wait 3;click AnimTest/Btn_obj;click AnimTest/Btn_kadian;wait 1;show AnimTest;wait 2.5;show AnimTest/Image1"
+            + string.Concat(System.Linq.Enumerable.Repeat(";wait 0.3;show AnimTest/Dancer(Clone)", 8)));
         var test = App.After(o, "show AnimTest");
         Assert.Contains("AnimTest: clip=1 playing=True", test);
         Assert.Contains("  Dancer(Clone)", test);
         Assert.Contains("fill=0.", App.Line(test, "Image1"));
         Assert.Contains("rot=(0,0,-60)", App.After(o, "show AnimTest/Image1"));
+        // The dancer dances: its pose (warp, position, scale) changes between the shows.
+        Assert.True(App.Poses(o, "show AnimTest/Dancer(Clone)", 8) > 1, o);
     }
 
     static bool Near(UnityEngine.Color a, UnityEngine.Color b) =>
