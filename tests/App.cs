@@ -39,7 +39,8 @@ public sealed class App : IDisposable
         http.PutAsync(Url + "/" + name, new StringContent(text)).Result.EnsureSuccessStatusCode();
     }
 
-    public void StopServer() { server.Kill(true); server.WaitForExit(); }
+    // Stops the service as run.sh does (SIGTERM), so it deletes its data folder.
+    public void StopServer() { Process.Start("kill", server.Id.ToString()).WaitForExit(); server.WaitForExit(); }
 
     // Types the commands into the program and returns all it printed once it has ended.
     public string Run(string commands, string webcam = null, float speed = 4)

@@ -1,15 +1,12 @@
 // Replaces the Aliyun OSS SDK (Aliyun.OSS): OssClient.PutObject as a plain HTTP PUT.
 using System;
 using System.IO;
-using System.Net;
 using System.Net.Http;
 
 namespace Aliyun.OSS
 {
     public class PutObjectResult
     {
-        public HttpStatusCode HttpStatusCode { get; internal set; }
-        public string ETag { get; internal set; }
     }
 
     public class OssException : Exception
@@ -37,7 +34,7 @@ namespace Aliyun.OSS
             using var response = http.Send(request);
             if (!response.IsSuccessStatusCode)
                 throw new OssException("PutObject " + key + " failed: " + (int)response.StatusCode + " " + response.ReasonPhrase);
-            return new PutObjectResult { HttpStatusCode = response.StatusCode, ETag = response.Headers.ETag?.Tag };
+            return new PutObjectResult();
         }
     }
 }

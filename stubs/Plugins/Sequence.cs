@@ -31,34 +31,20 @@ namespace DG.Tweening
             return this;
         }
 
-        internal override void Render(float t, bool back)
+        internal override void Render(float t)
         {
-            if (!back)
+            foreach (var (at, tw) in items)
             {
-                foreach (var (at, tw) in items)
-                {
-                    float p = t - at - tw.delay;
-                    if (tw.done || tw.killed || p < 0) continue;
-                    if (tw.Goto(p)) { tw.done = true; DOTween.Call(tw.onComplete); }
-                }
-                return;
-            }
-            for (int i = items.Count - 1; i >= 0; i--)
-            {
-                var (at, tw) = items[i];
-                float p = Math.Max(0, t - at - tw.delay);
-                if (!tw.started || tw.killed || (tw.done && p >= tw.Full)) continue;
-                tw.done = false;
-                tw.Goto(p);
+                float p = t - at - tw.delay;
+                if (tw.done || tw.killed || p < 0) continue;
+                if (tw.Goto(p)) { tw.done = true; DOTween.Call(tw.onComplete); }
             }
         }
 
-        // Ends the loop that was playing; a Restart loop then rewinds every tween to its start.
-        internal override void NewLoop(int from)
+        // Ends the loop that was playing, then rewinds every tween to its start.
+        internal override void NewLoop()
         {
-            bool wasBack = loopType == LoopType.Yoyo && from % 2 == 1;
-            Render(wasBack ? 0 : duration, wasBack);
-            if (loopType != LoopType.Restart) return;
+            Render(duration);
             for (int i = items.Count - 1; i >= 0; i--)
             {
                 var tw = items[i].t;

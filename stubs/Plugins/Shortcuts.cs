@@ -14,16 +14,10 @@ namespace DG.Tweening
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 
-        /// <summary>Stops the tween; with complete it first jumps to its end and calls OnComplete. Null does nothing.</summary>
+        /// <summary>Stops the tween where it is, without OnComplete. Null does nothing.</summary>
         public static void Kill(this Tween t, bool complete = false)
         {
             if (t == null || t.killed || t.done) return;
-            if (complete && !float.IsInfinity(t.Full))
-            {
-                t.Goto(t.Full);
-                t.done = true;
-                DOTween.Call(t.onComplete);
-            }
             t.killed = true;
             DOTween.Remove(t);
         }

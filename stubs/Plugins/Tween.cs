@@ -33,9 +33,9 @@ namespace DG.Tweening
             if (end) { l = loops - 1; t = duration; }
             else if (duration <= 0) { l = 0; t = 0; }
             else { l = (int)(p / duration); t = l == 0 ? p : p - l * duration; }
-            if (l != loop) { NewLoop(loop); loop = l; }
+            if (l != loop) { NewLoop(); loop = l; }
             bool back = loopType == LoopType.Yoyo && l % 2 == 1;
-            Render(back ? duration - t : t, back);
+            Render(back ? duration - t : t);
             return end;
         }
 
@@ -51,8 +51,8 @@ namespace DG.Tweening
         }
 
         internal virtual void Startup() { }
-        internal virtual void NewLoop(int from) { }
-        internal abstract void Render(float t, bool back);
+        internal virtual void NewLoop() { }
+        internal abstract void Render(float t);
     }
 
     /// <summary>Moves a value from where it is when it starts to the end value.</summary>
@@ -70,7 +70,7 @@ namespace DG.Tweening
 
         internal override void Startup() => from = get();
 
-        internal override void Render(float t, bool back)
+        internal override void Render(float t)
         {
             float k = duration > 0 ? Curve(ease, Math.Clamp(t / duration, 0f, 1f)) : 1f;
             set(new Vector3(from.x + (end.x - from.x) * k, from.y + (end.y - from.y) * k, from.z + (end.z - from.z) * k));

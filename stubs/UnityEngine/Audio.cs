@@ -81,12 +81,6 @@ namespace UnityEngine
             set => position = current == null ? 0 : Mathf.Clamp(value, 0, current.length);
         }
 
-        public int timeSamples
-        {
-            get => current == null ? 0 : (int)(position * current.frequency);
-            set => time = current == null ? 0 : value / (float)current.frequency;
-        }
-
         // Play while already playing restarts the clip; after Pause or a set time it goes on from there.
         public void Play()
         {

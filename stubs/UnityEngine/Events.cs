@@ -39,8 +39,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
             InvokePersistent();
@@ -52,8 +50,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent();

@@ -12,9 +12,6 @@ namespace UnityEngine
         internal bool inScene; // false for prefab templates
         readonly Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, true) { sceneRoots.Add(this); }
-
         internal GameObject(string name, bool inScene)
         {
             this.name = name;

@@ -1,7 +1,6 @@
 // Stand-in for the engine (UnityEngine): WWW, a GET download on a worker thread (sent to SERVER_URL when set).
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -11,26 +10,20 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
         byte[] data = new byte[0];
-        string failure;
 
-        public string url { get; }
         public bool isDone => done;
         public byte[] bytes => done ? data : new byte[0];
-        public string text => Encoding.UTF8.GetString(bytes);
-        public string error => done ? failure : null;
 
         public WWW(string url)
         {
-            this.url = url;
             Task.Run(async () =>
             {
                 try
                 {
                     using var response = await http.GetAsync(Redirect(url));
                     if (response.IsSuccessStatusCode) data = await response.Content.ReadAsByteArrayAsync();
-                    else failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
-                catch (Exception e) { failure = e.Message; }
+                catch (Exception) { } // a failed request leaves bytes empty
                 done = true;
             });
         }

@@ -26,8 +26,6 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-
         // Deep copy of the original's hierarchy; references inside it point into the copy.
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {

@@ -48,7 +48,6 @@ namespace UnityEngine
     {
         static string Text(object message) => message?.ToString() ?? "Null";
         public static void Log(object message) => Console.WriteLine("[Log] " + Text(message));
-        public static void LogWarning(object message) => Console.WriteLine("[Warning] " + Text(message));
         public static void LogError(object message) => Console.WriteLine("[Error] " + Text(message));
     }
 }

@@ -101,7 +101,7 @@ namespace StandIn
             if (typeof(UnityEventBase).IsAssignableFrom(mt))
             {
                 int colon = val.IndexOf(':'), dot = val.LastIndexOf('.');
-                var target = Find(root, val[..colon]).GetComponent(FindType(val[(colon + 1)..dot]))
+                var target = Find(root, val[..colon]).gameObject.GetComponent(FindType(val[(colon + 1)..dot]))
                     ?? throw new ArgumentException("no " + val[(colon + 1)..dot] + " at " + val[..colon]);
                 ((UnityEventBase)(f != null ? f.GetValue(c) : p.GetValue(c))).AddPersistent(target, val[(dot + 1)..]);
                 return;
@@ -125,7 +125,7 @@ namespace StandIn
             if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
             if (t == typeof(GameObject)) return Find(root, v).gameObject;
             if (typeof(Component).IsAssignableFrom(t))
-                return Find(root, v).GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " at " + v);
+                return Find(root, v).gameObject.GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " at " + v);
             if (typeof(Object).IsAssignableFrom(t))
                 return Resources.Load(v, t == typeof(Texture) ? typeof(Texture2D) : t) ?? throw new FileNotFoundException("no resource " + v);
             throw new NotSupportedException("prefab value of type " + t.Name);

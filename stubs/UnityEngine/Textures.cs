@@ -13,19 +13,16 @@ namespace UnityEngine
     {
         public int width { get; protected set; }
         public int height { get; protected set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
     {
         // Rows bottom-up as in the engine: index x + y * width, y = 0 is the picture's bottom row.
         Color[] pixels;
-        public TextureFormat format { get; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            format = textureFormat;
             Resize(width, height);
         }
 
@@ -38,16 +35,6 @@ namespace UnityEngine
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < width && y < height) pixels[x + y * width] = Clamp(color);
-        }
-
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float fx = u * width - 0.5f, fy = v * height - 0.5f;
-            int x = Mathf.FloorToInt(fx), y = Mathf.FloorToInt(fy);
-            float tx = fx - x, ty = fy - y;
-            Color bottom = Color.LerpUnclamped(GetPixel(x, y), GetPixel(x + 1, y), tx);
-            Color top = Color.LerpUnclamped(GetPixel(x, y + 1), GetPixel(x + 1, y + 1), tx);
-            return Color.LerpUnclamped(bottom, top, ty);
         }
 
         public Color[] GetPixels() => (Color[])pixels.Clone();
@@ -64,14 +51,6 @@ namespace UnityEngine
         {
             if (colors.Length < pixels.Length) throw new ArgumentException("Array size must be at least width*height");
             for (int i = 0; i < pixels.Length; i++) pixels[i] = Clamp(colors[i]);
-        }
-
-        public Color32[] GetPixels32() => Array.ConvertAll(pixels, c => (Color32)c);
-
-        public void SetPixels32(Color32[] colors)
-        {
-            if (colors.Length < pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            for (int i = 0; i < pixels.Length; i++) pixels[i] = colors[i];
         }
 
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
@@ -167,6 +146,5 @@ namespace UnityEngine
         public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
         public Color[] GetPixels() => frame.GetPixels();
-        public Color32[] GetPixels32() => frame.GetPixels32();
     }
 }
