@@ -35,9 +35,9 @@ public static class AndroidADHelper
         try
         {
             // Reads the current activity through UnityPlayer; any failure here is caught and only
-            // logged.
-            AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            // logged. Both wrappers are disposed on leaving, releasing their Java references.
+            using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             string str = jo.Call<string>("test");
             Debug.LogError(str);
         }

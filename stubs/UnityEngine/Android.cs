@@ -3,11 +3,14 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal readonly string className;
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+        // The stand-in Java side holds no references to release.
+        public void Dispose() { }
 
         public T Call<T>(string methodName, params object[] args)
         {
