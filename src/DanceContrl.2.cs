@@ -111,10 +111,11 @@ public partial class DanceContrl: MonoBehaviour
 			// the target without one tween ever finishing.
 			image_bottle.transform.DOScale (new Vector3(1.2f, 0.8f, 0.8f), 4f);
 		}
+		List<Tween> scaleTweens = new List<Tween> ();
 		for (int i = 0; i < 8; i++) {
 			yield return new WaitForSeconds (0.5f);
 			KaluliMotion (2, image_bottle);
-			image_bottle.transform.DOScale (new Vector3(0.7f, 0.7f, 0.7f), 4.0f);
+			scaleTweens.Add (image_bottle.transform.DOScale (new Vector3(0.7f, 0.7f, 0.7f), 4.0f));
 		}
 
 		yield return new WaitForSeconds (0.5f);
@@ -136,9 +137,10 @@ public partial class DanceContrl: MonoBehaviour
 		mySequence.Join (DOTween.To (() => image_bottle.GetComponent<ImageWarp> ().rightBezierHandleA, x => image_bottle.GetComponent<ImageWarp> ().rightBezierHandleA = x, new Vector3 (+image_bottle.GetComponent<RectTransform> ().rect.width / 33f, -image_bottle.GetComponent<RectTransform> ().rect.height / 3f, 0f), 0.2f));
 		mySequence.Join (DOTween.To (() => image_bottle.GetComponent<ImageWarp> ().rightBezierHandleB, x => image_bottle.GetComponent<ImageWarp> ().rightBezierHandleB = x, new Vector3 (+image_bottle.GetComponent<RectTransform> ().rect.width / 18f, +image_bottle.GetComponent<RectTransform> ().rect.height / 3f, 0f), 0.2f));
 
-		// The final callback sets originalScale and resets the warp directly, so the end state
-		// does not depend on any earlier scale tween still running.
+		// The final callback stops the slower loop's 4 s scale tweens that are still running, then
+		// sets originalScale and resets the warp, so the end state does not depend on them.
 		mySequence.Append (image_bottle.transform.DOScale (new Vector3 (0.7f, 0.7f, 0.7f),0.1f).OnComplete(() => {
+			scaleTweens.ForEach (t => t.Kill ());
 			image_bottle.transform.localScale = originalScale;
 			image_bottle.GetComponent<ImageWarp>().ResetAll();
 		}));

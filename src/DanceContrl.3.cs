@@ -147,8 +147,8 @@ public partial class DanceContrl : MonoBehaviour
 
         // This runs on the same frame the sequence is built, not after it finishes playing.
         image_bottle.GetComponent<ImageWarp>().ResetAll();
-        // The exit is started 0.5 s after the jump sequence was created.
-        yield return new WaitForSeconds(1f / 2f);
+        // The exit is started once the 0.7 s jump sequence has ended.
+        yield return new WaitForSeconds(0.7f);
         // Landing: the bottle drops back to local Y 0 in 0.3 s, squashes on impact with the same
         // shape as the take-off for 0.2 s, then returns to unit scale in 0.1 s, for 0.6 s in all.
         Sequence mySequenceExit = DOTween.Sequence();
@@ -160,8 +160,10 @@ public partial class DanceContrl : MonoBehaviour
             .Join(DOTween.To(() => image_bottle.GetComponent<ImageWarp>().rightBezierHandleB, x => image_bottle.GetComponent<ImageWarp>().rightBezierHandleB = x, new Vector3(0, Objheight / 3.08f, 0), 0.2f))
 
         .Append(image_bottle.transform.DOScale(Vector3.one, 0.1f));
-        // This runs on the same frame the exit sequence is built. The coroutine then ends without
-        // waiting for the 0.6 s landing to finish.
+        // This runs on the same frame the exit sequence is built, so the fall starts unbent; the
+        // squash of the landing is undone once the 0.6 s landing has finished.
+        image_bottle.GetComponent<ImageWarp>().ResetAll();
+        yield return new WaitForSeconds(0.6f);
         image_bottle.GetComponent<ImageWarp>().ResetAll();
     }
 

@@ -73,7 +73,7 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));
 			seq_special.Join(image_bottle.DoBezier_Right_B(rightBezierHandleB, time));
 			
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, -sizeY / -70f * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (upHeight / 70f) * rate, 0), time));
 			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0, sizeY / (upHeight / 15f) * rate, 0), time));
 			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.leftBezierHandleA.y, 0), time));
 			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.leftBezierHandleB.y, 0), time));
@@ -81,6 +81,7 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.rightBezierHandleB.y, 0), time));
 			
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
+			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
 			seq_special.Join(image_bottle.DoBezier_Left_A(leftBezierHandleA, time));
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, time));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));

@@ -69,14 +69,15 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_B(rightBezierHandleB, num7));
-			// -num2 / -70 is positive, so the top-left corner moves up by height / 70.
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, -num2 / -70f * num5, 0f), num7));
+			// The top-left corner moves up by 70/462 of the height.
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, num2 / (num4 / 70f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0f, num2 / (num4 / 15f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleA.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleB.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(num / (num3 / 100f) * num5, image_bottle.rightBezierHandleA.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(num / (num3 / 100f) * num5, image_bottle.rightBezierHandleB.y, 0f), num7));
 			seq_special.Append(image_bottle.DoCorner_TL(cornerOffsetTL, num7));
+			seq_special.Join(image_bottle.DoCorner_TR(cornerOffsetTR, num7));
 			seq_special.Join(image_bottle.DoBezier_Left_A(leftBezierHandleA, num7));
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, num7));
@@ -85,7 +86,7 @@ public partial class DanceContrl : MonoBehaviour
 		for (int k = 0; k < 4; k++)
 		{
 			seq_special.Append(image_bottle.DoCorner_BL(new Vector3(0f, num2 / 5.7f, 0f), num6));
-			seq_special.Append(image_bottle.DoCorner_BL(cornerOffsetBR, num6));
+			seq_special.Append(image_bottle.DoCorner_BL(cornerOffsetBL, num6));
 		}
 		for (int l = 0; l < 4; l++)
 		{
@@ -99,7 +100,7 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_B(rightBezierHandleB, num7));
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, -num2 / -70f * num5, 0f), num7));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, num2 / (num4 / 70f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0f, num2 / (num4 / 15f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleA.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleB.y, 0f), num7));
@@ -188,13 +189,14 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_B(rightBezierHandleB, num7));
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, -num2 / -70f * num5, 0f), num7));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0f, num2 / (num4 / 70f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0f, num2 / (num4 / 15f) * num5, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleA.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(num / (num3 / 100f) * num5, image_bottle.leftBezierHandleB.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(num / (num3 / 100f) * num5, image_bottle.rightBezierHandleA.y, 0f), num7));
 			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(num / (num3 / 100f) * num5, image_bottle.rightBezierHandleB.y, 0f), num7));
 			seq_special.Append(image_bottle.DoCorner_TL(cornerOffsetTL, num7));
+			seq_special.Join(image_bottle.DoCorner_TR(cornerOffsetTR, num7));
 			seq_special.Join(image_bottle.DoBezier_Left_A(leftBezierHandleA, num7));
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, num7));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, num7));
@@ -272,7 +274,7 @@ public partial class DanceContrl : MonoBehaviour
 		for (int num17 = 0; num17 < 4; num17++)
 		{
 			seq_special.Append(image_bottle.DoCorner_BL(new Vector3(0f, num2 / 5.7f, 0f), num6));
-			seq_special.Append(image_bottle.DoCorner_BL(cornerOffsetBR, num6));
+			seq_special.Append(image_bottle.DoCorner_BL(cornerOffsetBL, num6));
 		}
 		for (int num18 = 0; num18 < 4; num18++)
 		{

@@ -265,7 +265,10 @@ public partial class DanceContrl : MonoBehaviour
                 audioSource.Play();
             }
             // Both handlers are added only after the intro bounce ends, so beats never warp the
-            // shape while seq_initial is scaling it.
+            // shape while seq_initial is scaling it. Any copies left by an earlier PlayDance are
+            // removed first, so each beat reaches a handler once.
+            beatDetection.CallBackFunction -= MyCallbackEventHandler;
+            beatDetection.CallBackFunction -= MyCallbackEventHandler_1;
             beatDetection.CallBackFunction += MyCallbackEventHandler;
             beatDetection.CallBackFunction += MyCallbackEventHandler_1;
 

@@ -97,13 +97,19 @@ public class JobTests
     public void Dance_PlaysSongRoutineAfterIntro_EndOfSongOpensEndPanel()
     {
         using var app = new App();
-        var o = app.Run(Detect + string.Concat(System.Linq.Enumerable.Repeat("show AnimTrans;wait 0.3;", 12)) + "wait 33;show Panel_End");
+        // Then song "2": the bottle jumps to the top (local y 633), lands, and ends in its rest shape.
+        string bottle = "show " + Dancers + "/Bottle";
+        var o = app.Run(Detect + string.Concat(System.Linq.Enumerable.Repeat("show AnimTrans;wait 0.3;", 12)) + "wait 33;show Panel_End;"
+            + "select Panel_Dance/Bg/Up/Dropdown_music_1 1;wait 0.1;" + bottle + ";wait 11.5;"
+            + string.Concat(System.Linq.Enumerable.Repeat(bottle + ";wait 0.03;", 20)) + "wait 2;" + bottle);
         var dancers = App.After(o, "show AnimTrans");
         Assert.Contains("playing=True", dancers);
         Assert.Equal(5, App.Count(dancers, "Yanhua(Clone)") + App.Count(dancers, "Chunlian(Clone)"));
         // How long detection took decides where in the routine the shows fall; the pose changes in any of them.
         Assert.True(App.Poses(o, "show AnimTrans", 12) > 1, o);
         Assert.Contains("Btn_rePlay", App.After(o, "show Panel_End"));
+        Assert.Contains("pos=(0,633)", o);
+        Assert.Equal(App.Line(App.After(o, bottle), "Bottle:"), App.Line(App.After(o, bottle, 22), "Bottle:"));
     }
 
     [Fact]
