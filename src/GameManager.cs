@@ -605,7 +605,9 @@ public class GameManager : MonoBehaviour
     /// <param name="msg"></param>
     public void DetectError(string msg)
     {
-        StopDetectAnim();
+        // Outside a detection (the user-id request at start) only the message is shown.
+        bool detecting = isDetect;
+        if (detecting) { StopDetectAnim(); }
         isDetect = false;
         Input.gyro.enabled = true;
         anim_error.gameObject.SetActive(true);
@@ -621,7 +623,7 @@ public class GameManager : MonoBehaviour
         seq.OnComplete(() =>
         {
             anim_error.gameObject.SetActive(false);
-            ResetToMain();
+            if (detecting) { ResetToMain(); }
         });
     }
     #endregion
@@ -637,9 +639,8 @@ public class GameManager : MonoBehaviour
         string url = "https://config-bucket.example/Config.txt";
         WWW www = new WWW(url);
         yield return www;
-        // After a yield on WWW, isDone is true even when the request has failed. A network error
-        // still reaches the JSON parse below.
-        if (www.isDone)
+        // A failed download keeps the defaults: no update panel and no songs left out.
+        if (string.IsNullOrEmpty(www.error))
         {
             // byte数组转换成UTF8编码的string，转换成Json字典
             string res = Encoding.UTF8.GetString(www.bytes);
@@ -658,10 +659,10 @@ public class GameManager : MonoBehaviour
             // "music" holds a comma-separated list of song IDs. Those songs are kept out of both
             // dropdowns.
             GameInfo.Instance().forbiddenMusicList = dic["music"].ToString().Split(',').ToList();
-            // The music lists are built here, after the config has downloaded, so the blocked IDs
-            // are known first. Until then both dropdowns stay empty.
-            GetAllMusic();
         }
+        // The music lists are built here, after the config has downloaded, so the blocked IDs
+        // are known first. Until then both dropdowns stay empty.
+        GetAllMusic();
     }
 
     /// <summary>
@@ -784,11 +785,9 @@ public class GameManager : MonoBehaviour
             scrollRect_actions[i].content.GetChild(actions[i]).GetComponent<MyToggle>().IsOn = true;
             float range = Convert.ToSingle(a[i].Split(',')[1]);
             float time = Convert.ToSingle(a[i].Split(',')[2]);
-            // Setting the sliders here calls their callbacks, which write into ranges/times at
-            // curBeatType rather than at i. The direct assignments below put the right values back
-            // in each slot.
-            slider_range.value = range;
-            slider_time.value = time;
+            // Setting the sliders calls their callbacks, which write into ranges/times at
+            // curBeatType, so they are set only for the beat being edited.
+            if (i == curBeatType) { slider_range.value = range; slider_time.value = time; }
             ranges[i] = range;
             times[i] = time;
         }
@@ -833,10 +832,9 @@ public class GameManager : MonoBehaviour
         // 滤镜动画，拨动开关
         toggle_filter.transform.Find("Image").GetComponent<RectTransform>().DOAnchorPosX(offset, 0.25f);
         toggle_filter.transform.Find("Image").DOScale(scale, 0.25f);
-        if (isOn)
+        // 当前正在动画则不再重复提示
+        if (isOn && panel_dance.transform.Find("Bg/Tip").GetComponent<CanvasGroup>().alpha == 0)
         {
-            // 当前正在动画则返回
-            if (panel_dance.transform.Find("Bg/Tip").GetComponent<CanvasGroup>().alpha != 0) { return; }
             // 淡入淡出视效提示
             panel_dance.transform.Find("Bg/Tip").GetComponent<CanvasGroup>().alpha = 1;
             panel_dance.transform.Find("Bg/Tip").GetComponent<CanvasGroup>().DOFade(0, 2f).SetDelay(2f);
@@ -1183,9 +1181,8 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // Only the selected preset is replaced, and the other four are kept. The in-memory
-            // localAction is left unchanged, so going back to this preset before a restart loads
-            // the old values.
-            if (i == dropDown_action.value) { allActions += value; }
+            // localAction is updated too, so going back to this preset loads the saved values.
+            if (i == dropDown_action.value) { GameInfo.Instance().localAction[i] = value; allActions += value; }
             else { allActions += GameInfo.Instance().localAction[i]; }
             if (i != 4) { allActions += "\n"; }
         }
@@ -1323,8 +1320,8 @@ public class GameManager : MonoBehaviour
     {
         string data = await GetUserIdAsync();
 
-        // A response of "error" is shown as a detection error. This also calls ResetToMain, even
-        // before the user reaches the main panel.
+        // A response of "error" is shown as a detection error; with no detection running the
+        // scene is not reset.
         if (data == "error") { GameManager.Instance.DetectError("网络错误！"); return; }
 
         // The response must be a JSON object with an "id" key. The ID is cached so later launches

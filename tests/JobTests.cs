@@ -31,6 +31,11 @@ public class JobTests
         Assert.Contains("options=[Sunny Morning|Little Steps|Blue Lantern|Spring Dance]", o);
         Assert.Contains("options=[River Song|Firefly Night|Maple Road]", o);
         Assert.Contains("OpenURL: http://download.example/new", o);
+
+        // Offline: the config cannot be read, and both song lists are built in full.
+        app.StopServer();
+        var offline = app.Run("wait 3;show Panel_Dance/Bg/Up/Dropdown_music_1");
+        Assert.Contains("options=[Sunny Morning|Paper Boats|Little Steps|Blue Lantern|Spring Dance]", offline);
     }
 
     [Fact]
@@ -139,7 +144,9 @@ public class JobTests
     public void Filter_StopsNonBottlesMovesKnobAndFadesTip()
     {
         using var app = new App();
-        var o = app.Run(Detect + "click Panel_Dance/Bg/Up/Mode_1/Toggle_filter;wait 0.5;show Panel_Dance/Bg;wait 4;show AnimTrans;wait 3;show Panel_Dance/Bg/Tip");
+        const string filter = "click Panel_Dance/Bg/Up/Mode_1/Toggle_filter;";
+        var o = app.Run(Detect + filter + "wait 0.5;show Panel_Dance/Bg;wait 4;show AnimTrans;wait 3;show Panel_Dance/Bg/Tip;"
+            + filter + filter + "wait 0.2;" + filter + "wait 2.5;" + filter + "wait 0.1;show AnimTrans");
         var dance = App.After(o, "show Panel_Dance/Bg");
         Assert.Contains("Image: sprite=none pos=(20,0)\n", dance);
         Assert.Contains("Tip: alpha=1", dance);
@@ -149,6 +156,8 @@ public class JobTests
         Assert.DoesNotContain("Offset", App.Block(anim, "Dancer(Clone): pos=(404,104)"));
         Assert.DoesNotContain("Offset", App.Block(anim, "Dancer(Clone): pos=(24,-146)"));
         Assert.Contains("Tip: alpha=0", App.After(o, "show Panel_Dance/Bg/Tip"));
+        // Turned on again while the tip still fades: the song restarts as for every other change.
+        Assert.Contains("AnimTrans: clip=1 playing=False time=0\n", App.After(o, "show AnimTrans", 2));
     }
 
     [Fact]

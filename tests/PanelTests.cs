@@ -18,7 +18,8 @@ public class PanelTests
             + "show " + Bottle + ";click " + Left + "Btn_preview;wait 0.1;show " + Bottle + ";wait 3;show " + Bottle + ";"
             + "click Panel_SetMode/Bg/Right/Eye/Scroll View/Content/Item_3;click Panel_SetMode/Bg/Right/Mouth/Scroll View/Content/Item_2;"
             + "click Panel_SetMode/Bg/Right/Glasses/Scroll View/Content/Item_5;wait 0.1;show Panel_SetMode/Bg/Middle/UI_DanceAnim;click " + Left + "Btn_save;"
-            + "select Panel_SetMode/Bg/Middle/Dropdown_Action 2;wait 0.1;show " + Left + "Image_1;click " + Left + "Btn_play;wait 0.2;show Panel_SetMode;show " + JobTests.Dancers + ";"
+            + "select Panel_SetMode/Bg/Middle/Dropdown_Action 2;wait 0.1;show " + Left + "Image_1;select Panel_SetMode/Bg/Middle/Dropdown_Action 0;wait 0.1;"
+            + "show " + Left + "Image_1;show " + Left + "Slider_range;select Panel_SetMode/Bg/Middle/Dropdown_Action 2;wait 0.1;click " + Left + "Btn_play;wait 0.2;show Panel_SetMode;show " + JobTests.Dancers + ";"
             + "click Panel_Dance/Bg/Btn_setMode;click " + Left + "Btn_close;wait 0.1;show Panel_SetMode");
         Assert.Contains("playing=False", App.After(o, "show AnimTrans"));
         Assert.Contains("[Android] banner ad hidden", o);
@@ -35,6 +36,9 @@ public class PanelTests
         Assert.Equal(new[] { "23,0,0:5,1,-1:9,0,0:11,0,0:3,2,5", "21,0,0:22,0,0:18,0,0:16,0,0:2,6,0" }, saved[..2]);
         Assert.Equal(5, saved.Length);
         Assert.Contains("16: isOn=True", App.After(o, "show " + Left + "Image_1"));
+        // Preset 1 chosen again loads what was saved, and the sliders show the beat being edited.
+        Assert.Contains(" 5: isOn=True", App.After(o, "show " + Left + "Image_1", 2));
+        Assert.Contains("\"大\"", App.After(o, "show " + Left + "Slider_range", 2));
         Assert.Contains("Panel_SetMode: active=False", App.After(o, "show Panel_SetMode"));
         Assert.Contains("Eye: sprite=4_1", App.After(o, "show " + JobTests.Dancers));
         Assert.Equal(3, App.Count(o, "[Android] banner ad shown"));

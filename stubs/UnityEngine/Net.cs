@@ -10,9 +10,12 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
         volatile bool done;
         byte[] data = new byte[0];
+        string failure;
 
         public bool isDone => done;
         public byte[] bytes => done ? data : new byte[0];
+        /// <summary>Null while loading and after a success; else what went wrong.</summary>
+        public string error => done ? failure : null;
 
         public WWW(string url)
         {
@@ -22,8 +25,9 @@ namespace UnityEngine
                 {
                     using var response = await http.GetAsync(Redirect(url));
                     if (response.IsSuccessStatusCode) data = await response.Content.ReadAsByteArrayAsync();
+                    else failure = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
-                catch (Exception) { } // a failed request leaves bytes empty
+                catch (Exception e) { failure = e.Message; } // a failed request leaves bytes empty
                 done = true;
             });
         }
