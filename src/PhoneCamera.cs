@@ -57,20 +57,15 @@ public class PhoneCamera : MonoBehaviour
         }
         StartCamera();
 
-        // sourceRect assumes every mask and roi has the camera's pixel size, and the masks are
-        // indexed against it. WebCamTexture may report a placeholder size until it has produced
-        // frames.
-        sourceRect = new Rect(0, 0, backCamera.width, backCamera.height);
-
         StartCoroutine(DownLoad_OSS());
     }
     Texture2D texAd_1;
     Texture2D texAd_2;
     public void StartCamera()
     {
-        // Starts only once and only when webcam permission is granted. The RawImage background is
-        // hidden during live preview and shown again after the fill.
-        if (Application.HasUserAuthorization(UserAuthorization.WebCam) && !camAvailable)
+        // Starts only once, only when webcam permission is granted and a back camera was found.
+        // The RawImage background is hidden during live preview and shown again after the fill.
+        if (Application.HasUserAuthorization(UserAuthorization.WebCam) && !camAvailable && backCamera != null)
         {
             backCamera.Play();
             background.texture = backCamera;
@@ -124,6 +119,10 @@ public class PhoneCamera : MonoBehaviour
         // The camera is paused before the frame is copied, so the captured pixels come from one
         // still frame.
         originalTex = TextureTools.CropWithRect(backCamera, new Rect(0, 0, backCamera.width, backCamera.height), TextureTools.RectOptions.Center);
+        // sourceRect assumes every mask and roi has the camera's pixel size, and the masks are
+        // indexed against it. It is read here, from the captured frame, because WebCamTexture
+        // reports a placeholder size until it has produced frames.
+        sourceRect = new Rect(0, 0, backCamera.width, backCamera.height);
 
         GetImg_1(action);
         // Stopping is put off while GetImg_1 runs without being awaited; originalTex is already
@@ -281,8 +280,8 @@ public class PhoneCamera : MonoBehaviour
         if (jsonObject.ContainsKey("pid"))
         {
             pid = jsonObject["pid"].ToString();
-            // Polling ends when a result with rois arrives, after 15 seconds, or on the third
-            // request, whichever comes first.
+            // Polling ends when a result with rois arrives, after 15 seconds, or when the third
+            // reply has none, whichever comes first.
             int count = 0;
             while (true)
             {
@@ -297,11 +296,6 @@ public class PhoneCamera : MonoBehaviour
                 string temp = await UploadAsync_2(pid); //请求结果
 
                 count++;
-                if (count == 3)
-                {
-                    GameManager.Instance.DetectError("请求超时！");
-                    return;
-                }
                 if (temp == "error")
                 {
                     GameManager.Instance.DetectError("网络不稳定！");
@@ -320,6 +314,11 @@ public class PhoneCamera : MonoBehaviour
 
                 if (!getResult.ContainsKey("rois"))
                 {
+                    if (count == 3)
+                    {
+                        GameManager.Instance.DetectError("请求超时！");
+                        return;
+                    }
                     continue;
                 }
 
@@ -493,9 +492,8 @@ public class PhoneCamera : MonoBehaviour
                             else
                             {
                                 // x2 keeps moving right with every later mask pixel on the row, so
-                                // it ends 13 pixels past the last one, clamped to the texture
-                                // width.
-                                x2 = x + 13 > originalTex.width ? originalTex.width : x + 13;
+                                // it ends 13 pixels past the last one, clamped to the last column.
+                                x2 = x + 13 > originalTex.width - 1 ? originalTex.width - 1 : x + 13;
                                 x2_color = colorsArr_new[x2 + y * originalTex.width].a != 0 ? colorsArr_new[x2 + y * originalTex.width] : colorsArr[x2 + y * originalTex.width];
                             }
                         }
@@ -610,9 +608,8 @@ public class PhoneCamera : MonoBehaviour
                         if (all_points[i - j] != (index + 1).ToString())
                         {
                             // Neighbour pixels outside the object get a copy whose alpha is
-                            // lowered for each step j of outline. The subtracted amount is 100*j,
-                            // so any j of 1 or more already drives alpha to or below zero.
-                            masksTexs[index].SetPixel(x - (int) maskRects[index].x - j, y - (int) maskRects[index].y, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j));
+                            // lowered by 100/255 for each step j of outline.
+                            masksTexs[index].SetPixel(x - (int) maskRects[index].x - j, y - (int) maskRects[index].y, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j / 255f));
                         }
                     }
                     //右
@@ -620,7 +617,7 @@ public class PhoneCamera : MonoBehaviour
                     {
                         if (all_points[i + j] != (index + 1).ToString())
                         {
-                            masksTexs[index].SetPixel(x - (int) maskRects[index].x + j, y - (int) maskRects[index].y, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j));
+                            masksTexs[index].SetPixel(x - (int) maskRects[index].x + j, y - (int) maskRects[index].y, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j / 255f));
                         }
                     }
                     //下
@@ -628,7 +625,7 @@ public class PhoneCamera : MonoBehaviour
                     {
                         if (all_points[i + j * (int) sourceRect.width] != (index + 1).ToString())
                         {
-                            masksTexs[index].SetPixel(x - (int) maskRects[index].x, y - (int) maskRects[index].y - j, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j));
+                            masksTexs[index].SetPixel(x - (int) maskRects[index].x, y - (int) maskRects[index].y - j, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j / 255f));
                         }
                     }
                     //上
@@ -637,7 +634,7 @@ public class PhoneCamera : MonoBehaviour
                     {
                         if (all_points[i - j * (int) sourceRect.width] != (index + 1).ToString())
                         {
-                            masksTexs[index].SetPixel(x - (int) maskRects[index].x, y - (int) maskRects[index].y + j, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j));
+                            masksTexs[index].SetPixel(x - (int) maskRects[index].x, y - (int) maskRects[index].y + j, originalTex.GetPixel(x, y) - new Color(0, 0, 0, 100 * j / 255f));
                         }
                     }
                 }
@@ -758,23 +755,24 @@ public class PhoneCamera : MonoBehaviour
         string url_1 = "https://assets.demo-host.example/1.png";
         WWW www_1 = new WWW(url_1);
         yield return www_1;
-        // isDone is true after the yield even if the request failed. A failed download leaves the
-        // texture holding whatever LoadImage did with the bytes.
-        if (www_1.isDone)
+        // A failed download is reported and leaves the advert texture unset.
+        if (string.IsNullOrEmpty(www_1.error))
         {
             texAd_1 = new Texture2D(100, 100, TextureFormat.ARGB32, false);
             texAd_1.LoadImage(www_1.bytes);
 
         }
+        else { Debug.LogError(www_1.error); }
 
         string url_2 = "https://assets.demo-host.example/2.png";
         WWW www_2 = new WWW(url_2);
         yield return www_2;
-        if (www_2.isDone)
+        if (string.IsNullOrEmpty(www_2.error))
         {
             texAd_2 = new Texture2D(100, 100, TextureFormat.ARGB32, false);
             texAd_2.LoadImage(www_2.bytes);
         }
+        else { Debug.LogError(www_2.error); }
 
 
     }

@@ -96,6 +96,20 @@ public class JobTests
         var back = tex.GetPixel(5, 5);
         foreach (var (x, y) in new[] { (115, 176), (519, 230), (329, 105) })
             Assert.True(Near(back, tex.GetPixel(x, y)), "object left at " + x + "," + y);
+
+        // The result is ready on the third poll; the object is near the right edge of a table lit
+        // from the right, and its fill blends into the background beside it.
+        using var slow = new App("--delay 2.5");
+        var photo = new UnityEngine.Texture2D(640, 360);
+        UnityEngine.Color Table(int x) => new UnityEngine.Color(0.4f + 0.12f * x / 639, 0.4f + 0.12f * x / 639, 0.4f + 0.12f * x / 639, 1);
+        for (int x = 0; x < 640; x++)
+            for (int y = 0; y < 360; y++) photo.SetPixel(x, y, x >= 560 && x <= 630 && y >= 150 && y <= 250 ? new UnityEngine.Color(1, 0, 0, 1) : Table(x));
+        string table = Path.Combine(slow.WorkDir, "table.png");
+        File.WriteAllBytes(table, photo.EncodeToPNG());
+        var edge = slow.Run(Enter + "click Panel_Main/Bg/Btn_detect;wait 30;show Panel_Dance;save ARCamera/RawImgBg " + bg, table);
+        Assert.Contains("Dropdown_music_1", App.After(edge, "show Panel_Dance"));
+        tex.LoadImage(File.ReadAllBytes(bg));
+        Assert.True(Near(Table(635), tex.GetPixel(635, 200)), "fill at the right edge");
     }
 
     [Fact]
