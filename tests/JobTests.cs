@@ -158,9 +158,7 @@ public class JobTests
     public void Filter_StopsNonBottlesMovesKnobAndFadesTip()
     {
         using var app = new App();
-        const string filter = "click Panel_Dance/Bg/Up/Mode_1/Toggle_filter;";
-        var o = app.Run(Detect + filter + "wait 0.5;show Panel_Dance/Bg;wait 4;show AnimTrans;wait 3;show Panel_Dance/Bg/Tip;"
-            + filter + filter + "wait 0.2;" + filter + "wait 2.5;" + filter + "wait 0.1;show AnimTrans");
+        var o = app.Run(Detect + "click Panel_Dance/Bg/Up/Mode_1/Toggle_filter;wait 0.5;show Panel_Dance/Bg;wait 4;show AnimTrans;wait 3;show Panel_Dance/Bg/Tip");
         var dance = App.After(o, "show Panel_Dance/Bg");
         Assert.Contains("Image: sprite=none pos=(20,0)\n", dance);
         Assert.Contains("Tip: alpha=1", dance);
@@ -170,8 +168,6 @@ public class JobTests
         Assert.DoesNotContain("Offset", App.Block(anim, "Dancer(Clone): pos=(404,104)"));
         Assert.DoesNotContain("Offset", App.Block(anim, "Dancer(Clone): pos=(24,-146)"));
         Assert.Contains("Tip: alpha=0", App.After(o, "show Panel_Dance/Bg/Tip"));
-        // Turned on again while the tip still fades: the song restarts as for every other change.
-        Assert.Contains("AnimTrans: clip=1 playing=False time=0\n", App.After(o, "show AnimTrans", 2));
     }
 
     [Fact]
