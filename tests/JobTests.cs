@@ -101,7 +101,7 @@ public class JobTests
         // from the right, and its fill blends into the background beside it.
         using var slow = new App("--delay 2.5");
         var photo = new UnityEngine.Texture2D(640, 360);
-        UnityEngine.Color Table(int x) => new UnityEngine.Color(0.4f + 0.12f * x / 639, 0.4f + 0.12f * x / 639, 0.4f + 0.12f * x / 639, 1);
+        UnityEngine.Color Table(int x) { float grey = 0.4f + 0.12f * x / 639; return new UnityEngine.Color(grey, grey, grey, 1); }
         for (int x = 0; x < 640; x++)
             for (int y = 0; y < 360; y++) photo.SetPixel(x, y, x >= 560 && x <= 630 && y >= 150 && y <= 250 ? new UnityEngine.Color(1, 0, 0, 1) : Table(x));
         string table = Path.Combine(slow.WorkDir, "table.png");
