@@ -19,7 +19,7 @@ public partial class DanceContrl : MonoBehaviour
         // Each Append adds one step, and every Join after it runs alongside that step for the same
         // time. So one loop pass of four Appends at 0.125 s lasts 0.5 s.
         float aniTime = 0.125f;
-        float aniTime_1 = 0.25f;
+        float hopTime = 0.25f;
         seq_special = DOTween.Sequence();
 
         // Four out-and-back taps of the bottom-right corner: 4 × 2 × 0.125 = 1 s.
@@ -165,11 +165,11 @@ public partial class DanceContrl : MonoBehaviour
         }
         // Hop up by half the height over 0.25 s. The way down then runs together with growing to
         // 1.2× scale.
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, hopTime));
 
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, hopTime));
 
-        seq_special.Join(image_bottle.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), aniTime_1));
+        seq_special.Join(image_bottle.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), hopTime));
 
         // Eight repeats of the top wobble at the larger scale: 8 × 0.5 = 4 s.
         for (int i = 0; i < 8; i++)
@@ -247,11 +247,11 @@ public partial class DanceContrl : MonoBehaviour
 
         // The last hop of this part shrinks back to scale 1 on the way up. That way the later
         // wobble runs at the normal size.
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, hopTime));
 
-        seq_special.Join(image_bottle.transform.DOScale(Vector3.one, aniTime_1));
+        seq_special.Join(image_bottle.transform.DOScale(Vector3.one, hopTime));
 
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, hopTime));
 
         // Six wobbles with wider corner offsets (-60 and -50 rather than -40): 6 × 0.5 = 3 s.
         for (int i = 0; i < 6; i++)
@@ -317,11 +317,11 @@ public partial class DanceContrl : MonoBehaviour
 
         // Closing hop. The scale is already 1 at this point, so the joined DOScale leaves the size
         // as it is.
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(height / 2, hopTime));
 
-        seq_special.Join(image_bottle.transform.DOScale(Vector3.one, aniTime_1));
+        seq_special.Join(image_bottle.transform.DOScale(Vector3.one, hopTime));
 
-        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, aniTime_1));
+        seq_special.Append(image_bottle.transform.DOLocalMoveY(0, hopTime));
         // Clearing the field means seq_special is null once the whole series has played through.
         // This callback runs only on completion.
         seq_special.OnComplete(delegate() { seq_special = null; });

@@ -10,14 +10,14 @@ public partial class DanceContrl : MonoBehaviour
 		ResetAllData();
 		
 		// The offsets below scale with the rect size, so the same motion works at any bottle size.
-		// For example, with sizeY = 462 and upHeight = 462, sizeY / (upHeight / 70f) is 70.
+		// For example, with sizeY = 462 and refHeight = 462, sizeY / (refHeight / 70f) is 70.
 		float sizeX = image_bottle.GetComponent<RectTransform>().rect.width;
 		float sizeY = image_bottle.GetComponent<RectTransform>().rect.height;
-		// downHeight and upHeight act only as reference divisors: sizeX / (downHeight / n) equals
-		// n * sizeX / downHeight. For example, with sizeX = 168, sizeX / (downHeight / 120f) is
+		// refWidth and refHeight act only as reference divisors: sizeX / (refWidth / n) equals
+		// n * sizeX / refWidth. For example, with sizeX = 168, sizeX / (refWidth / 120f) is
 		// 120.
-		float downHeight = 168f;
-		float upHeight = 462f;
+		float refWidth = 168f;
+		float refHeight = 462f;
 
 		// Snapshot the rest-pose corners and handles before any tween is queued. Every beat tweens
 		// back to these captured values, so the shape returns to its starting pose rather than
@@ -59,13 +59,13 @@ public partial class DanceContrl : MonoBehaviour
 		// curves bulge the other way, and the shape is restored again.
 		for(int k=0; k<2; k++)
 		{
-			seq_special.Append(image_bottle.DoCorner_TR(new Vector3(sizeX / (downHeight / -15f) * rate, (sizeY / (upHeight / 70f)*-1) * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TR(new Vector3(sizeX / (refWidth / -15f) * rate, (sizeY / (refHeight / 70f)*-1) * rate, 0), time));
 			// The handle's y is read from image_bottle when the sequence is built, not at play
 			// time. ResetAllData has just run, so this is the rest-pose y.
-			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(sizeX / (downHeight / 120f) * -1f * rate, image_bottle.leftBezierHandleA.y, 0) * rate, time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 120f) * -1f * rate, image_bottle.leftBezierHandleB.y, 0) * rate, time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / 120f) * -1f * rate, image_bottle.rightBezierHandleA.y, 0) * rate, time));
-			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(sizeX / (downHeight / 120f) * -1f * rate, image_bottle.rightBezierHandleB.y, 0) * rate, time));
+			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(sizeX / (refWidth / 120f) * -1f * rate, image_bottle.leftBezierHandleA.y, 0) * rate, time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / 120f) * -1f * rate, image_bottle.leftBezierHandleB.y, 0) * rate, time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / 120f) * -1f * rate, image_bottle.rightBezierHandleA.y, 0) * rate, time));
+			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(sizeX / (refWidth / 120f) * -1f * rate, image_bottle.rightBezierHandleB.y, 0) * rate, time));
 			
 			seq_special.Append(image_bottle.DoCorner_TR(cof_tr, time));
 			seq_special.Join(image_bottle.DoBezier_Left_A(leftBezierHandleA, time));
@@ -73,12 +73,12 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));
 			seq_special.Join(image_bottle.DoBezier_Right_B(rightBezierHandleB, time));
 			
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (upHeight / 70f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0, sizeY / (upHeight / 15f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.leftBezierHandleA.y, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.leftBezierHandleB.y, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.rightBezierHandleA.y, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(sizeX / (downHeight / 100f) * rate, image_bottle.rightBezierHandleB.y, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (refHeight / 70f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(0, sizeY / (refHeight / 15f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_A(new Vector3(sizeX / (refWidth / 100f) * rate, image_bottle.leftBezierHandleA.y, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / 100f) * rate, image_bottle.leftBezierHandleB.y, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / 100f) * rate, image_bottle.rightBezierHandleA.y, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_B(new Vector3(sizeX / (refWidth / 100f) * rate, image_bottle.rightBezierHandleB.y, 0), time));
 			
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
@@ -92,20 +92,20 @@ public partial class DanceContrl : MonoBehaviour
 		// left-A and right-B keep their rest values.
 		for(int k=0; k<2; k++)
 		{
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (downHeight / -130f) * rate, (sizeY / (upHeight / 80f)*-1) * rate, 0), time));
-			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (downHeight / 140f) * -1f * rate, 0, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 140f) * rate, (sizeY / (upHeight / 130f)*-1) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / 140f) * rate, (sizeY / (upHeight / 60f)*-1) * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (refWidth / -130f) * rate, (sizeY / (refHeight / 80f)*-1) * rate, 0), time));
+			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (refWidth / 140f) * -1f * rate, 0, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / 140f) * rate, (sizeY / (refHeight / 130f)*-1) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / 140f) * rate, (sizeY / (refHeight / 60f)*-1) * rate, 0), time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, time));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));
 			
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (downHeight / 130f) * rate, 0, 0), time));
-			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (downHeight / 100f) * rate, sizeY / (upHeight / -80f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / -200f) * rate, sizeY / (upHeight / 100f)*-1f * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / -140) * rate, sizeY / (upHeight / 154f)*-1f * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (refWidth / 130f) * rate, 0, 0), time));
+			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (refWidth / 100f) * rate, sizeY / (refHeight / -80f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / -200f) * rate, sizeY / (refHeight / 100f)*-1f * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / -140) * rate, sizeY / (refHeight / 154f)*-1f * rate, 0), time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
@@ -124,12 +124,12 @@ public partial class DanceContrl : MonoBehaviour
 		// and every beat pair ends on the rest pose.
 		for (int k = 0; k < 8; k++)
 		{
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (downHeight / -40f) * rate, sizeY / (upHeight / 10f), 0)*rate, time));
-			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (downHeight / -40f) * rate, 0, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (downHeight / 30f) * rate, sizeY / (upHeight / -30f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (downHeight / -30f) * rate, sizeY / (upHeight / -30f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / -100f) * rate, sizeY / (upHeight / -260f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / -100f) * rate, sizeY / (upHeight / -260f) * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (refWidth / -40f) * rate, sizeY / (refHeight / 10f), 0)*rate, time));
+			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (refWidth / -40f) * rate, 0, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (refWidth / 30f) * rate, sizeY / (refHeight / -30f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (refWidth / -30f) * rate, sizeY / (refHeight / -30f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / -100f) * rate, sizeY / (refHeight / -260f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / -100f) * rate, sizeY / (refHeight / -260f) * rate, 0), time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
@@ -138,11 +138,11 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, time));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));
 			
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (upHeight / 16f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (downHeight / 70f) * rate, sizeY / (upHeight / -40f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (downHeight / -10f) * rate, sizeY / (upHeight / -10f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 140f) * rate, sizeY / (upHeight / -235f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / 140f) * rate, sizeY / (upHeight / -200f) * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (refHeight / 16f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (refWidth / 70f) * rate, sizeY / (refHeight / -40f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (refWidth / -10f) * rate, sizeY / (refHeight / -10f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / 140f) * rate, sizeY / (refHeight / -235f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / 140f) * rate, sizeY / (refHeight / -200f) * rate, 0), time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoBezier_Top_A(topBezierHandleA, time));
@@ -168,12 +168,12 @@ public partial class DanceContrl : MonoBehaviour
 		// side handles, which changes nothing while rate is 1.
 		for (int k = 0; k < 6; k++)
 		{
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (downHeight / -40) * rate, sizeY / (upHeight / 10f),0)*rate, time));
-			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (downHeight / -40f) * rate, 0, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (downHeight / 30f) * rate, sizeY / (upHeight / -30f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (downHeight / -30f) * rate, sizeY / (upHeight / -30f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / -100f) * rate, sizeY / (upHeight / -260f), 0)*rate, time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / -100f) * rate, sizeY / (upHeight / -260f), 0)*rate, time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(sizeX / (refWidth / -40) * rate, sizeY / (refHeight / 10f),0)*rate, time));
+			seq_special.Join(image_bottle.DoCorner_TR(new Vector3(sizeX / (refWidth / -40f) * rate, 0, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (refWidth / 30f) * rate, sizeY / (refHeight / -30f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (refWidth / -30f) * rate, sizeY / (refHeight / -30f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / -100f) * rate, sizeY / (refHeight / -260f), 0)*rate, time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / -100f) * rate, sizeY / (refHeight / -260f), 0)*rate, time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoCorner_TR(cof_tr, time));
@@ -182,11 +182,11 @@ public partial class DanceContrl : MonoBehaviour
 			seq_special.Join(image_bottle.DoBezier_Left_B(leftBezierHandleB, time));
 			seq_special.Join(image_bottle.DoBezier_Right_A(rightBezierHandleA, time));
 			
-			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (upHeight / 16f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (downHeight / 70f) * rate, sizeY / (upHeight / -40f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (downHeight / -10f) * rate, sizeY / (upHeight / -10f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (downHeight / 140f) * rate, sizeY / (upHeight / -235f) * rate, 0), time));
-			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (downHeight / 140f) * rate, sizeY / (upHeight / -200f) * rate, 0), time));
+			seq_special.Append(image_bottle.DoCorner_TL(new Vector3(0, sizeY / (refHeight / 16f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_A(new Vector3(sizeX / (refWidth / 70f) * rate, sizeY / (refHeight / -40f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Top_B(new Vector3(sizeX / (refWidth / -10f) * rate, sizeY / (refHeight / -10f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Left_B(new Vector3(sizeX / (refWidth / 140f) * rate, sizeY / (refHeight / -235f) * rate, 0), time));
+			seq_special.Join(image_bottle.DoBezier_Right_A(new Vector3(sizeX / (refWidth / 140f) * rate, sizeY / (refHeight / -200f) * rate, 0), time));
 
 			seq_special.Append(image_bottle.DoCorner_TL(cof_tl, time));
 			seq_special.Join(image_bottle.DoBezier_Top_A(topBezierHandleA, time));

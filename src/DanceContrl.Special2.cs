@@ -10,15 +10,15 @@ public partial class DanceContrl : MonoBehaviour
     {
         // Beat gaps in seconds. Each entry is the wait before the next bounce, so the nine entries
         // give ten bounces (one before the loop) over 0.25+4×0.5+0.25+0.25+0.5+0.5 = 3.75 s.
-        float[] music = { 1f / 4f, 1f / 2f, 1f / 2f, 1f / 2f, 1f / 2f, 1f / 4f, 1f / 4f, 1f / 2f, 1f / 2f };
+        float[] beatGaps = { 1f / 4f, 1f / 2f, 1f / 2f, 1f / 2f, 1f / 2f, 1f / 4f, 1f / 4f, 1f / 2f, 1f / 2f };
 
         // The first bounce lands on the downbeat with no wait, which is why the loop waits first
         // and then moves.
         HaohaiMotion(1, image_bottle);
 
-        for (int i = 0; i < music.Length; i++)
+        for (int i = 0; i < beatGaps.Length; i++)
         {
-            yield return new WaitForSeconds(music[i]);
+            yield return new WaitForSeconds(beatGaps[i]);
             HaohaiMotion(1, image_bottle);
         }
         // Quarter-beat spacing for the short 2-3-2 phrase, each motion a quarter second after the
@@ -37,7 +37,7 @@ public partial class DanceContrl : MonoBehaviour
         // so motion 4 fires five times on the opening rhythm of the phrase.
         for (int i = 0; i < 5; i++)
         {
-            yield return new WaitForSeconds(music[i]);
+            yield return new WaitForSeconds(beatGaps[i]);
             HaohaiMotion(4, image_bottle);
         }
 

@@ -15,7 +15,7 @@ public partial class DanceContrl : MonoBehaviour {
         float time_scale = 0.3f;
 
         // The real bottle cap is hidden while the effect's copy plays. It is shown again only when
-        // the refill at 93 completes.
+        // the cap's refill at the end completes.
         image_bottle.gameObject.SetActive(false);
 
         GameObject effect = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/Special/Anim_24"), this.transform);
@@ -43,18 +43,17 @@ public partial class DanceContrl : MonoBehaviour {
         img_Bottle.GetComponent<RectTransform>().sizeDelta = image_bottle.GetComponent<RectTransform>().sizeDelta;
         effect.transform.localPosition = Vector3.zero;
 
-        int count = transform.childCount;
-        float width = img_Bottle.GetComponent<RectTransform>().rect.width / peiqi_Image.GetComponent<RectTransform>().rect.width;
+        float widthRatio = img_Bottle.GetComponent<RectTransform>().rect.width / peiqi_Image.GetComponent<RectTransform>().rect.width;
         // Only the width ratio is truncated to one decimal (1.27 becomes 1.2); the height ratio
         // keeps full precision.
-        float widthNumber = (float)(Math.Truncate(width * 10)) / 10;
-        float heightNumber = img_Bottle.GetComponent<RectTransform>().rect.height / peiqi_Image.GetComponent<RectTransform>().rect.height;
-        Debug.Log(widthNumber + ":" + heightNumber);
-        // Scales the warp image so it fills the cap's rect. The same widthNumber and heightNumber
-        // are restored at 96 before the cap returns.
-        peiqi_Image.transform.localScale = new Vector3(widthNumber, heightNumber, 0);
+        float widthScale = (float)(Math.Truncate(widthRatio * 10)) / 10;
+        float heightScale = img_Bottle.GetComponent<RectTransform>().rect.height / peiqi_Image.GetComponent<RectTransform>().rect.height;
+        Debug.Log(widthScale + ":" + heightScale);
+        // Scales the warp image so it fills the cap's rect. The same widthScale and heightScale
+        // are restored when the cap's refill starts.
+        peiqi_Image.transform.localScale = new Vector3(widthScale, heightScale, 0);
 
-        Sequence seq = seq_special = DOTween.Sequence();
+        seq_special = DOTween.Sequence();
 
         //显示内容
         for (int i = 0; i < 11; i++)
@@ -65,21 +64,21 @@ public partial class DanceContrl : MonoBehaviour {
             seq_special.Join(peiqi_Image.DOFillAmount(0.1f * i, time));
         }
 
-        // This first stretch targets an absolute 1.2 that is not multiplied by heightNumber.
+        // This first stretch targets an absolute 1.2 that is not multiplied by heightScale.
         // OnStart hides the Peiqi Image so only the warped picture shows during the sway.
         seq_special.Append(peiqi_Image.transform.DOScaleX(1.2f, time_scale).OnStart(() =>
         {
             peiqi.GetComponent<Image>().enabled = false;
 
         }));
-        // The swings shrink around heightNumber (0.6, 1.18, 0.8, 1.16, 0.9) and settle at exactly
-        // heightNumber. From here until 96, X is scaled by the height ratio, not widthNumber.
-        seq_special.Append(peiqi_Image.transform.DOScaleX(0.6f * heightNumber, time_scale));
-        seq_special.Append(peiqi_Image.transform.DOScaleX(1.18f * heightNumber, time_scale));
-        seq_special.Append(peiqi_Image.transform.DOScaleX(0.8f * heightNumber, time_scale));
-        seq_special.Append(peiqi_Image.transform.DOScaleX(1.16f * heightNumber, time_scale));
-        seq_special.Append(peiqi_Image.transform.DOScaleX(0.9f * heightNumber, time_scale));
-        seq_special.Append(peiqi_Image.transform.DOScaleX(1 * heightNumber, time_scale));
+        // The swings shrink around heightScale (0.6, 1.18, 0.8, 1.16, 0.9) and settle at exactly
+        // heightScale. From here until the refill, X is scaled by the height ratio, not widthScale.
+        seq_special.Append(peiqi_Image.transform.DOScaleX(0.6f * heightScale, time_scale));
+        seq_special.Append(peiqi_Image.transform.DOScaleX(1.18f * heightScale, time_scale));
+        seq_special.Append(peiqi_Image.transform.DOScaleX(0.8f * heightScale, time_scale));
+        seq_special.Append(peiqi_Image.transform.DOScaleX(1.16f * heightScale, time_scale));
+        seq_special.Append(peiqi_Image.transform.DOScaleX(0.9f * heightScale, time_scale));
+        seq_special.Append(peiqi_Image.transform.DOScaleX(1 * heightScale, time_scale));
         seq_special.Append(peiqi_Image.transform.DORotate(new Vector3(0, 0, -60), time_scale));
 
         // Two up-and-down bobs of the warp's top edge, 60 units up and back, 0.2 s each, 0.8 s in
@@ -102,7 +101,7 @@ public partial class DanceContrl : MonoBehaviour {
         seq_special.Append(bottle.DOFillAmount(1, 1.5f).OnStart(() =>
         {
             
-            peiqi_Image.transform.localScale = new Vector3(widthNumber, heightNumber, 0);
+            peiqi_Image.transform.localScale = new Vector3(widthScale, heightScale, 0);
             
 
         }).OnComplete(()=> {
@@ -111,7 +110,7 @@ public partial class DanceContrl : MonoBehaviour {
         })
         );
 
-        // Runs alongside the cap refill at 93, so the character empties as the cap fills and the
+        // Runs alongside the cap refill above, so the character empties as the cap fills and the
         // two always sum to one.
         seq_special.Join(peiqi.DOFillAmount(0, 1.5f));
         seq_special.OnComplete(() =>
@@ -120,7 +119,7 @@ public partial class DanceContrl : MonoBehaviour {
         });
     }
 
-    private void KaluliMotion(int i, ImageWarp obj)
+    private void KaluliMotion(int move, ImageWarp obj)
     {
 
         // Handles are reset first so every motion starts from the image's neutral shape, whatever
@@ -129,7 +128,7 @@ public partial class DanceContrl : MonoBehaviour {
         var time = 0.125f;//时间间隔
         var seq = DOTween.Sequence();
 
-        switch (i)
+        switch (move)
         {
             // Pattern 1 pushes the left and right edges in opposite directions over 0.2 s. It then
             // moves the four handles to the stored bezierLA, bezierLB, bezierRA and bezierRB

@@ -711,7 +711,7 @@ public partial class DanceContrl : MonoBehaviour
     /// </summary>
     public Sequence AllBasicAnim(BasicAnim basicAnim, float rangeScale = 1, float timeScale = 1)
     {
-        Sequence seq_1 = DOTween.Sequence();
+        Sequence seq = DOTween.Sequence();
 
 
         
@@ -720,83 +720,83 @@ public partial class DanceContrl : MonoBehaviour
             case BasicAnim.None:
                 break;
             case BasicAnim.Corner_TL:
-                seq_1 = basic.BasicAnim_Corner_TL(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Corner_TL(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Corner_TR:
-                seq_1 = basic.BasicAnim_Corner_TR(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Corner_TR(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Corner_BL:
-                seq_1 = basic.BasicAnim_Corner_BL(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Corner_BL(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Corner_BR:
-                seq_1 = basic.BasicAnim_Corner_BR(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Corner_BR(seq, rangeScale, timeScale);
                 break;
 
             case BasicAnim.Bezier_Left_A:
-                seq_1 = basic.BasicAnim_Bezier_Left_A(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Bezier_Left_A(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Bezier_Left_B:
-                seq_1 = basic.BasicAnim_Bezier_Left_B(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Bezier_Left_B(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Bezier_Right_A:
-                seq_1 = basic.BasicAnim_Bezier_Right_A(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Bezier_Right_A(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Bezier_Right_B:
-                seq_1 = basic.BasicAnim_Bezier_Right_B(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Bezier_Right_B(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Down:
-                seq_1 = basic.BasicAnim_Down(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Down(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.BigFace:
-                seq_1 = basic.BasicAnim_BigFace(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_BigFace(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.SmallFace:
-                seq_1 = basic.BasicAnim_SmallFace(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_SmallFace(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Up:
-                seq_1 = basic.BasicAnim_Up(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Up(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.LeftBend:
-                seq_1 = basic.BasicAnim_LeftBend(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_LeftBend(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.RightBend:
-                seq_1 = basic.BasicAnim_RightBend(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_RightBend(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.LeftBendS:
-                seq_1 = basic.BasicAnim_LeftBendS(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_LeftBendS(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.RightBendS:
-                seq_1 = basic.BasicAnim_RightBendS(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_RightBendS(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.SMove:
-                seq_1 = basic.BasicAnim_Bend_S(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Bend_S(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.UpDownMove:
-                seq_1 = basic.BasicAnim_UpDownMove(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_UpDownMove(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.LeftBendHead:
-                seq_1 = basic.BasicAnim_LeftBendHead(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_LeftBendHead(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.RightBendHead:
-                seq_1 = basic.BasicAnim_RightBendHead(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_RightBendHead(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.LeftHipLifting:
-                seq_1 = basic.BasicAnim_LeftHipLift(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_LeftHipLift(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.RightHipLifting:
-                seq_1 = basic.BasicAnim_RightHipLift(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_RightHipLift(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Fat:
-                seq_1 = basic.BasicAnim_Fat(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Fat(seq, rangeScale, timeScale);
                 break;
             case BasicAnim.Heart:
-                seq_1 = basic.BasicAnim_Heart(seq_1, rangeScale, timeScale);
+                seq = basic.BasicAnim_Heart(seq, rangeScale, timeScale);
                 break;
             default:
                 break;
         }
 
-        return seq_1;
+        return seq;
     }
 
 
