@@ -124,17 +124,16 @@ public class PhoneCamera : MonoBehaviour
         // reports a placeholder size until it has produced frames.
         sourceRect = new Rect(0, 0, backCamera.width, backCamera.height);
 
-        GetImg_1(action);
-        // Stopping is put off while GetImg_1 runs without being awaited; originalTex is already
-        // copied, so the stop does not touch the upload.
+        GetImgViaOss(action);
+        // Stopping is put off while GetImgViaOss runs without being awaited; originalTex is
+        // already copied, so the stop does not touch the upload.
         yield return new WaitForSeconds(1f);
         StopCamera();
     }
 
     Texture2D Scale(Texture2D texture, int imageSize)
     {
-        Texture2D texScaled = TextureTools.scaled(texture, imageSize, imageSize, FilterMode.Bilinear);
-        return texScaled;
+        return TextureTools.scaled(texture, imageSize, imageSize, FilterMode.Bilinear);
     }
 
     Texture2D Square(Texture2D texture)
@@ -251,7 +250,7 @@ public class PhoneCamera : MonoBehaviour
 
     string pid;
     private DateTime dt;
-    async public void GetImg_1(Action action)
+    async public void GetImgViaOss(Action action)
     {
         dt = DateTime.Now;
 
@@ -265,7 +264,7 @@ public class PhoneCamera : MonoBehaviour
         }
         // The recognition service reads the image through its storage filename, so the OSS upload
         // must succeed before this call.
-        string uploadResult = await UploadAsync_1(); //上传oss完成后得到唯一ID。
+        string uploadResult = await UploadFileNameAsync(); //上传oss完成后得到唯一ID。
 
         if (uploadResult == "error")
         {
@@ -293,7 +292,7 @@ public class PhoneCamera : MonoBehaviour
                 }
 
                 await Task.Delay(1000); //休眠1秒 
-                string temp = await UploadAsync_2(pid); //请求结果
+                string temp = await GetResultAsync(pid); //请求结果
 
                 count++;
                 if (temp == "error")
@@ -354,9 +353,7 @@ public class PhoneCamera : MonoBehaviour
 
         string[] all_points = maskRes.Split(',');
 
-        string[] class_ids; //这张图片遮罩的数量
-        var array = json["class_ids"].ToString();
-        class_ids = array.Split(',');
+        string[] class_ids = json["class_ids"].ToString().Split(','); //这张图片遮罩的数量
 
         objType = new int[class_ids.Length];
         bottleType = new int[class_ids.Length];
@@ -380,10 +377,10 @@ public class PhoneCamera : MonoBehaviour
             string temp = json["labels"].ToString();
             temp = temp.Replace("[", string.Empty);
             temp = temp.Replace("]", string.Empty);
-            string[] class_idsArr = temp.Split(',');
+            string[] labelsArr = temp.Split(',');
             for (int i = 0; i < class_ids.Length; i++)
             {
-                bottleType[i] = Convert.ToInt32(class_idsArr[i]);
+                bottleType[i] = Convert.ToInt32(labelsArr[i]);
             }
         }
 
@@ -391,13 +388,13 @@ public class PhoneCamera : MonoBehaviour
         masksTexs = new Texture2D[class_ids.Length];
         centerPoints = new Vector2[class_ids.Length];
 
-        Dictionary<int, float> d = new Dictionary<int, float>();
-        string temp_2 = json["rois"].ToString();
-        temp_2 = temp_2.Replace("[", string.Empty);
-        temp_2 = temp_2.Replace("]", string.Empty);
-        temp_2 = temp_2.Replace(" ", string.Empty);
-        string[] ary = temp_2.Split(',');
-        for (int i = 0; i < ary.Length; i++)
+        Dictionary<int, float> objectY = new Dictionary<int, float>();
+        string roisText = json["rois"].ToString();
+        roisText = roisText.Replace("[", string.Empty);
+        roisText = roisText.Replace("]", string.Empty);
+        roisText = roisText.Replace(" ", string.Empty);
+        string[] rois = roisText.Split(',');
+        for (int i = 0; i < rois.Length; i++)
         {
             if (i % 4 == 0)
             {
@@ -405,15 +402,15 @@ public class PhoneCamera : MonoBehaviour
                 // in image rows from the top. Rect y is flipped to texture space. Width and height
                 // get 5 pixels of padding, which the fill loops later subtract. Example: [100, 50,
                 // 300, 200] at height 720 gives x=50, y=619, w=155, h=205.
-                maskRects[i / 4] = new Rect(Convert.ToInt32(ary[i + 1]),
-                    sourceRect.height - 1 - Convert.ToInt32(ary[i + 2]),
-                    Convert.ToInt32(ary[i + 3]) - Convert.ToInt32(ary[i + 1]) + 5,
-                    Convert.ToInt32(ary[i + 2]) - Convert.ToInt32(ary[i]) + 5);
+                maskRects[i / 4] = new Rect(Convert.ToInt32(rois[i + 1]),
+                    sourceRect.height - 1 - Convert.ToInt32(rois[i + 2]),
+                    Convert.ToInt32(rois[i + 3]) - Convert.ToInt32(rois[i + 1]) + 5,
+                    Convert.ToInt32(rois[i + 2]) - Convert.ToInt32(rois[i]) + 5);
 
                 masksTexs[i / 4] = new Texture2D((int) maskRects[i / 4].width, (int) maskRects[i / 4].height, TextureFormat.ARGB32, false);
                 // Remembers each object's y so sprites can later be stacked in order of that
                 // value.
-                d.Add(i / 4, maskRects[i / 4].y);
+                objectY.Add(i / 4, maskRects[i / 4].y);
                 // Centre relative to the middle of the photo, which matches a UI anchor at the
                 // canvas centre; it is scaled to canvas units later.
                 centerPoints[i / 4] = new Vector2(
@@ -423,7 +420,7 @@ public class PhoneCamera : MonoBehaviour
         }
         // Ordered by ascending y; the sprites are then moved to the front of the sibling list in
         // this order.
-        d = d.OrderBy(pair => pair.Value).ToDictionary(a => a.Key, b => b.Value);
+        objectY = objectY.OrderBy(pair => pair.Value).ToDictionary(a => a.Key, b => b.Value);
 
         // Sized to the full photo, while each mask texture is only its roi size. Every mask
         // texture starts fully transparent, so pixels outside the object stay see-through.
@@ -671,8 +668,8 @@ public class PhoneCamera : MonoBehaviour
         obj_2.GetComponent<DanceContrl>().isBottle = true;
         obj_2.GetComponent<DanceContrl>().bottleType = -1;
         obj_2.GetComponent<DanceContrl>().objType = 40;
-        foreach (var d_Value in d)
-            GameInfo.Instance().allObj[d_Value.Key].transform.SetAsFirstSibling();
+        foreach (var entry in objectY)
+            GameInfo.Instance().allObj[entry.Key].transform.SetAsFirstSibling();
     }
 
     bool BottleOrNot(Texture2D texture)
@@ -703,9 +700,7 @@ public class PhoneCamera : MonoBehaviour
         Dictionary<string, string> headerDic = new Dictionary<string, string>();
         headerDic.Add("merge_mask", "1");
 
-        string uploadResult = HttpUpload.PostFormData(GameInfo.Instance().url, data, headerDic);
-
-        return uploadResult;
+        return HttpUpload.PostFormData(GameInfo.Instance().url, data, headerDic);
     }
 
     Task<string> UploadAsync(Texture2D texture)
@@ -717,37 +712,25 @@ public class PhoneCamera : MonoBehaviour
         dic.Add("token", "YOUR_API_TOKEN");
         dic.Add("need_label", "false");
 
-        return Task.Run(() =>
-        {
-            string result = HttpUpload.PostFormData(GameInfo.Instance().url, data, dic);
-            return result;
-        });
+        return Task.Run(() => HttpUpload.PostFormData(GameInfo.Instance().url, data, dic));
     }
 
-    Task<string> UploadAsync_1()
+    Task<string> UploadFileNameAsync()
     {
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("token", "YOUR_API_TOKEN");
         dic.Add("filename", fileName + ".jpg");
 
-        return Task.Run(() =>
-        {
-            string result = HttpUpload.PostFormData("https://api.demo-host.example/upload", null, dic);
-            return result;
-        });
+        return Task.Run(() => HttpUpload.PostFormData("https://api.demo-host.example/upload", null, dic));
     }
 
-    Task<string> UploadAsync_2(string pid)
+    Task<string> GetResultAsync(string pid)
     {
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("pid", pid);
         dic.Add("token", "YOUR_API_TOKEN");
 
-        return Task.Run(() =>
-        {
-            string result = HttpUpload.PostFormData("https://api.demo-host.example/getResult", null, dic);
-            return result;
-        });
+        return Task.Run(() => HttpUpload.PostFormData("https://api.demo-host.example/getResult", null, dic));
     }
 
     IEnumerator DownLoad_OSS()
