@@ -2,33 +2,33 @@ using UnityEngine;
 
 public static class AndroidADHelper
 {
-    static AndroidJavaClass androidARHelper;
+    static AndroidJavaClass adHelper;
     static bool CheckInit()
     {
-        if (androidARHelper == null)
+        if (adHelper == null)
         {
             // The class is built once and cached in the static field, so later calls skip the
             // lookup; a failed lookup is not cached and is retried on the next call.
-            androidARHelper = new AndroidJavaClass("com.zenrino.armagicbottle.ADHelper");
+            adHelper = new AndroidJavaClass("com.zenrino.armagicbottle.ADHelper");
         }
-        if (androidARHelper == null)
+        if (adHelper == null)
         {
             Debug.LogError("未找到 Android 端 ADHelper!");
         }
-        return androidARHelper != null;
+        return adHelper != null;
     }
 
     public static void ShowBannerAd()
     {
         if (!CheckInit())
             return;
-        androidARHelper.CallStatic("showBannerAd");
+        adHelper.CallStatic("showBannerAd");
     }
     public static void HideBannerAd()
     {
         if (!CheckInit())
             return;
-        androidARHelper.CallStatic("hideBannerAd");
+        adHelper.CallStatic("hideBannerAd");
     }
     public static void ShowSplashAd()
     {

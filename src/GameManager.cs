@@ -858,14 +858,14 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 音乐下拉菜单改变触发事件方法
     /// </summary>
-    private void ChangeMusic(int single)
+    private void ChangeMusic(int index)
     {
         // 如果炫技歌曲ID为3或4，则眼睛开关、口唇开关、表情开关均不可用
         if (toggle_isCustom.isOn)
         {
             // The lookup uses the option text at the given index to find the song ID. In the first
             // set, IDs "3" and "4" turn off every decoration control.
-            string value = GameInfo.Instance().musicList_1[dropDown_music_1.options[single].text];
+            string value = GameInfo.Instance().musicList_1[dropDown_music_1.options[index].text];
             if (value == "3" || value == "4")
             {
                 toggle_eye.interactable = false;
@@ -1220,14 +1220,14 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 范围滑动条回调方法
     /// </summary>
-    /// <param name="single"></param>
-    private void OnSliderValueChange_range(float single)
+    /// <param name="value"></param>
+    private void OnSliderValueChange_range(float value)
     {
-        slider_range.value = single;
+        slider_range.value = value;
         string text = "普通";
         // The sliders' whole-number values -1, 0 and 1 map to labels. Fractional values truncate
         // toward zero, so for example -0.5 shows the 0 label.
-        switch ((int)single)
+        switch ((int)value)
         {
             case -1:
                 text = "小"; break;
@@ -1239,18 +1239,18 @@ public class GameManager : MonoBehaviour
         slider_range.transform.Find("Text").GetComponent<Text>().text = text;
         // The value is stored for the beat being edited. That is why loading a preset with a
         // slider assignment writes into this slot.
-        ranges[curBeatType] = single;
+        ranges[curBeatType] = value;
     }
 
     /// <summary>
     /// 时间滑动条回调方法
     /// </summary>
-    /// <param name="single"></param>
-    private void OnSliderValueChange_time(float single)
+    /// <param name="value"></param>
+    private void OnSliderValueChange_time(float value)
     {
-        slider_time.value = single;
+        slider_time.value = value;
         string text = "普通";
-        switch ((int)single)
+        switch ((int)value)
         {
             case -1:
                 text = "快"; break;
@@ -1260,7 +1260,7 @@ public class GameManager : MonoBehaviour
                 text = "慢"; break;
         }
         slider_time.transform.Find("Text").GetComponent<Text>().text = text;
-        times[curBeatType] = single;
+        times[curBeatType] = value;
     }
 
     /// <summary>
@@ -1310,10 +1310,10 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 预设动作下拉菜单回调方法
     /// </summary>
-    /// <param name="num"></param>
-    private void OnDropDownActionValueChange(int num)
+    /// <param name="index"></param>
+    private void OnDropDownActionValueChange(int index)
     {
-        GetActionData(GameInfo.Instance().localAction[num]);
+        GetActionData(GameInfo.Instance().localAction[index]);
     }
 
     private async void GetUserId()
